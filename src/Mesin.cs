@@ -42,7 +42,6 @@ public class Mesin : MonoBehaviour {
 			} else {
 				motorJoin.motorSpeed = maxSpeed;
 			}
-			motorJoin.motorSpeed += acceleration * Time.deltaTime;
 			engine[0].useMotor = true;
 			engine[0].motor = motorJoin;
 		}else if(isBreak){
