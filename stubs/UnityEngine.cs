@@ -187,7 +187,7 @@ namespace UnityEngine {
 
 	// The frame loop, as the Unity player runs it.
 	public static class Engine {
-		public class Routine { public MonoBehaviour owner; public IEnumerator e; public string name; public float until, rate; public bool atEnd; public int frame; }
+		internal class Routine { public MonoBehaviour owner; public IEnumerator e; public string name; public float until, rate; public bool atEnd; public int frame; }
 		public static List<GameObject> objects = new List<GameObject> ();
 		public static HashSet<KeyCode> keys = new HashSet<KeyCode> (); // down in this frame
 		internal static List<Routine> routines = new List<Routine> (), invokes = new List<Routine> ();
