@@ -109,16 +109,16 @@ public class GameManager : MonoBehaviour {
 		fade.SetBool ("out", false);
 		yield return new WaitForSeconds (1);
 		backsound.Stop ();
-		AsyncOperation oo = SceneManager.LoadSceneAsync (sceneIndex);
-		oo.allowSceneActivation = false;
+		AsyncOperation loading = SceneManager.LoadSceneAsync (sceneIndex);
+		loading.allowSceneActivation = false;
 		yield return new WaitForEndOfFrame ();
 		float x = 0;
-		while (x < oo.progress) {
+		while (x < loading.progress) {
 			yield return null;
 			x += 0.100f;
 		}
 		yield return new WaitForEndOfFrame ();
-		oo.allowSceneActivation = true;
+		loading.allowSceneActivation = true;
 	}
 
 	private IEnumerator ReloadGame(){
@@ -126,16 +126,16 @@ public class GameManager : MonoBehaviour {
 		fade.SetBool ("out", false);
 		yield return new WaitForSeconds (1);
 		backsound.Stop ();
-		AsyncOperation oo = SceneManager.LoadSceneAsync (SceneManager.GetActiveScene().buildIndex);
-		oo.allowSceneActivation = false;
+		AsyncOperation loading = SceneManager.LoadSceneAsync (SceneManager.GetActiveScene().buildIndex);
+		loading.allowSceneActivation = false;
 		yield return new WaitForEndOfFrame ();
 		float x = 0;
-		while (x < oo.progress) {
+		while (x < loading.progress) {
 			yield return null;
 			x += 0.100f;
 		}
 		yield return new WaitForEndOfFrame ();
-		oo.allowSceneActivation = true;
+		loading.allowSceneActivation = true;
 	}
 
 	private IEnumerator SwitchToMainMenu(){
@@ -143,12 +143,12 @@ public class GameManager : MonoBehaviour {
 		fade.SetBool ("in",true);
 		fade.SetBool ("out",false);
 		yield return new WaitForSeconds (1);
-		AsyncOperation oo = SceneManager.LoadSceneAsync ("Main Menu");
-		oo.allowSceneActivation = false;
+		AsyncOperation loading = SceneManager.LoadSceneAsync ("Main Menu");
+		loading.allowSceneActivation = false;
 		UI[4].SetActive (true);
 		backsound.Stop ();
 		yield return new WaitForSeconds (1);
-		oo.allowSceneActivation = true;
+		loading.allowSceneActivation = true;
 	}
 
 	private void showAds(){

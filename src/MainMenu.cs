@@ -35,14 +35,14 @@ public class MainMenu : MonoBehaviour {
 		fade.SetBool ("in", true);
 		fade.SetBool ("out", false);
 		yield return new WaitForSeconds (1);
-		AsyncOperation oo = SceneManager.LoadSceneAsync (sceneIndex, LoadSceneMode.Single);
-		oo.allowSceneActivation = false;
+		AsyncOperation loading = SceneManager.LoadSceneAsync (sceneIndex, LoadSceneMode.Single);
+		loading.allowSceneActivation = false;
 		ui [1].SetActive (true);
 		GlobalValues.inc.setPlay (true);
 		backsound.Stop ();
 		sepeda.Stop ();
 		yield return new WaitForSeconds (1);
-		oo.allowSceneActivation = true;
+		loading.allowSceneActivation = true;
 	}
 
 	private IEnumerator ienumStart(){
