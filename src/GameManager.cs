@@ -14,7 +14,7 @@ public class GameManager : MonoBehaviour {
 	private bool show;
 	private AudioSource gameoverSound;
 	private bool isAdsShow;
-	private bool flag;
+	private bool isAdsDone;
 	private int sceneIndex;
 	private int RandomIndex;
 	private bool isPlayGameoverSounds;
@@ -158,8 +158,8 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 
-		if (isAdsShow && !flag) {
-			flag = true;
+		if (isAdsShow && !isAdsDone) {
+			isAdsDone = true;
 			isAdsShow = false;
 			AdManager.ads.ShowBanner (false);
 			AdManager.ads.ShowInterstitial ();
