@@ -115,7 +115,7 @@ public class GameManager : MonoBehaviour {
 		float x = 0;
 		while (x < loading.progress) {
 			yield return null;
-			x += 0.100f;
+			x += 0.1f;
 		}
 		yield return new WaitForEndOfFrame ();
 		loading.allowSceneActivation = true;
@@ -132,7 +132,7 @@ public class GameManager : MonoBehaviour {
 		float x = 0;
 		while (x < loading.progress) {
 			yield return null;
-			x += 0.100f;
+			x += 0.1f;
 		}
 		yield return new WaitForEndOfFrame ();
 		loading.allowSceneActivation = true;
